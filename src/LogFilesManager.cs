@@ -43,6 +43,8 @@ public class LogFilesManager
     }
     static public void writeToLogFile(string text, GameState gameState)
     {
+        if (!gameState.saveToLog) return;
+        System.IO.File.AppendAllText(gameState.fullPath, text + System.Environment.NewLine);
     }
     static private string goodsToString(List<BoardFieldHex.CityColor> goods)
     {
@@ -98,8 +100,8 @@ public class LogFilesManager
         movesToSaveMove.Add(move);
     }
 
-    static List<InfoMove> movesToSaveBuild;
-    static List<InfoMove> movesToSaveMove;
+    static List<InfoMove> movesToSaveBuild = new List<InfoMove>();
+    static List<InfoMove> movesToSaveMove = new List<InfoMove>();
     static public void writeMoveToListToSaveAndSaveList(InfoMove.MooveType mooveType, int val, GameState gameState)
     {
         InfoMove move = new InfoMove(mooveType, val);

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AIManager
+{
+    public ConnectionsGraph connectionsGraph;
+
+    public AIManager(Board board)
+    {
+        connectionsGraph = new ConnectionsGraph(board);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GoodsPlaceOnClick : MonoBehaviour {
+
+	public static float lerpZoomOut;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Setloan : MonoBehaviour {
+
+	public static int actionCardSelected;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SteamLocalizationManager
+{
+    public static string get(string key)
+    {
+        return Localization.Get(key);
+    }
+}
