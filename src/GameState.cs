@@ -285,22 +285,188 @@ public class GameState
 
     public ErrorBuildTrack buildTrack(int playerIndex, int x, int y, RailTail rail, bool topPart, int rotation)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        ErrorBuildTrack error = refusedOutside(GamePhase.BuildTrack, playerIndex);
+        if (error != null)
+        {
+            return error;
+        }
+        PlayerInfo p = player(playerIndex);
+        if (buildsDone >= (p.actionKeyType == ActionKeyType.Engineer ? 4 : 3))
+        {
+            return refused("NoMoreBuildsTXT");
+        }
+        BoardFieldHex hex = board.getHex(x, y);
+        int part = rail.parts.Length == 2 && !topPart ? 1 : 0;
+        if (hex == null || hex.isCityOrTown() || (hex.rail != null && (hex.rail != rail || hex.rotation != rotation || hex.partOwner[part] != PlayerInfo.PlayerColor.None)))
+        {
+            return refused("CantBuildHereTXT");
+        }
+        int[] edges = new int[] { (rail.parts[part][0] + rotation) % 6, (rail.parts[part][1] + rotation) % 6 };
+        if (System.Array.Exists(edges, edge => board.neighbour(hex, edge) == null) || !System.Array.Exists(edges, edge => joinsAt(hex, edge, p.color)))
+        {
+            return refused("CantBuildHereTXT");
+        }
+        int cost = hex.isHill ? 4 : 2;
+        if (p.avalibleMoney() < cost)
+        {
+            return refused("NotEnoughMoneyTXT");
+        }
+        writeHeaderOnce();
+        p.payMoney(cost, isBaseRules);
+        hex.rail = rail;
+        hex.rotation = rotation;
+        hex.partOwner[part] = p.color;
+        buildsDone++;
+        LogFilesManager.writeMoveBuildTrackToLogFile(x, y, this, rail, topPart, rotation);
+        completeLink(hex, part, edges, p);
+        return legal();
+    }
+
+    // the edge meets a city or town, or the open end of this player's track
+    private bool joinsAt(BoardFieldHex hex, int edge, PlayerInfo.PlayerColor owner)
+    {
+        BoardFieldHex next = board.neighbour(hex, edge);
+        return next.isCityOrTown() || next.partAtEdge((edge + 3) % 6, owner) != -1;
+    }
+
+    // follows the track from a part out by an edge; the city or town where it ends, else null
+    private BoardFieldHex followTrack(BoardFieldHex hex, int part, int edge, List<BoardFieldHex> track, out int lastEdge)
+    {
+        PlayerInfo.PlayerColor owner = hex.partOwner[part];
+        while (true)
+        {
+            track.Add(hex);
+            lastEdge = edge;
+            BoardFieldHex next = board.neighbour(hex, edge);
+            if (next == null || next.isCityOrTown())
+            {
+                return next;
+            }
+            part = next.partAtEdge((edge + 3) % 6, owner);
+            if (part == -1)
+            {
+                return null;
+            }
+            int[] nextEdges = next.partEdges(part);
+            edge = nextEdges[0] == (edge + 3) % 6 ? nextEdges[1] : nextEdges[0];
+            hex = next;
+        }
+    }
+
+    // a track that reaches a second city or town becomes a link of its builder
+    private void completeLink(BoardFieldHex hex, int part, int[] edges, PlayerInfo p)
+    {
+        List<BoardFieldHex> backward = new List<BoardFieldHex>();
+        List<BoardFieldHex> forward = new List<BoardFieldHex>();
+        int fromEdge, toEdge;
+        BoardFieldHex fromCity = followTrack(hex, part, edges[0], backward, out fromEdge);
+        BoardFieldHex toCity = followTrack(hex, part, edges[1], forward, out toEdge);
+        if (fromCity == null || toCity == null || fromCity == toCity)
+        {
+            return;
+        }
+        backward.Reverse();
+        backward.AddRange(forward.Skip(1));
+        Vertex from = aimanager.connectionsGraph.vertexAt(fromCity);
+        Vertex to = aimanager.connectionsGraph.vertexAt(toCity);
+        Link link = new Link(from, (fromEdge + 3) % 6, to, (toEdge + 3) % 6, p.color, backward);
+        from.links.Add(link);
+        to.links.Add(link);
+        p.numberOfLinks++;
+    }
+
+    // null when the current builder holds this action and has not used a special build, else why not
+    private ErrorBuildTrack refusedSpecialBuild(int playerIndex, ActionKeyType type)
+    {
+        ErrorBuildTrack error = refusedOutside(GamePhase.BuildTrack, playerIndex);
+        if (error == null && (player(playerIndex).actionKeyType != type || specialBuildUsed))
+        {
+            error = refused("ActionKeyNotInPlayTXT");
+        }
+        return error;
+    }
+
+    private bool takeSupply(BoardFieldHex hex, int column)
+    {
+        if (column < 0 || column >= board.goodsSupplySpaces.Count || board.goodsSupplySpaces[column].Count == 0)
+        {
+            return false;
+        }
+        hex.goods.AddRange(board.goodsSupplySpaces[column]);
+        board.goodsSupplySpaces[column].Clear();
+        specialBuildUsed = true;
+        return true;
     }
 
     public ErrorBuildTrack addGoods(int playerIndex, int x, int y, int column)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        ErrorBuildTrack error = refusedSpecialBuild(playerIndex, ActionKeyType.CityGrowth);
+        if (error != null)
+        {
+            return error;
+        }
+        BoardFieldHex hex = board.getHex(x, y);
+        if (hex == null || !hex.isCityOrTown() || hex.cityColor == BoardFieldHex.CityColor.Grey)
+        {
+            return refused("CantBuildHereTXT");
+        }
+        writeHeaderOnce();
+        if (!takeSupply(hex, column))
+        {
+            return refused("CantBuildHereTXT");
+        }
+        LogFilesManager.writeMoveAddGoodsToLogFile(x, y, column, this);
+        return legal();
     }
 
     public ErrorBuildTrack buildCity(int playerIndex, int x, int y, BoardFieldHex.CityColor color, int column)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        ErrorBuildTrack error = refusedSpecialBuild(playerIndex, ActionKeyType.Urbanization);
+        if (error != null)
+        {
+            return error;
+        }
+        BoardFieldHex hex = board.getHex(x, y);
+        if (hex == null || hex.cityColor != BoardFieldHex.CityColor.Grey || color < BoardFieldHex.CityColor.Red || color > BoardFieldHex.CityColor.Black)
+        {
+            return refused("CantBuildHereTXT");
+        }
+        if (player(playerIndex).avalibleMoney() < 10)
+        {
+            return refused("NotEnoughMoneyTXT");
+        }
+        writeHeaderOnce();
+        if (!takeSupply(hex, column))
+        {
+            return refused("CantBuildHereTXT");
+        }
+        player(playerIndex).payMoney(10, isBaseRules);
+        hex.cityColor = color;
+        LogFilesManager.writeMoveUrbanizationToLogFile(x, y, column, this, color);
+        return legal();
     }
 
     public ErrorBuildTrack buildBaronsToken(int playerIndex, int x, int y, double cos, double sin)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        ErrorBuildTrack error = refusedSpecialBuild(playerIndex, ActionKeyType.BaronsToken);
+        if (error != null)
+        {
+            return error;
+        }
+        double degrees = System.Math.Atan2(sin, cos) * 180 / System.Math.PI;
+        int direction = (int)System.Math.Round(((450 - degrees) / 60 % 6 + 6) % 6) % 6;
+        Vertex vertex = aimanager.connectionsGraph.vertexAt(board.getHex(x, y));
+        Link link = vertex == null ? null : vertex.linkAtDirection(direction);
+        if (link == null || link.owner != PlayerInfo.PlayerColor.unOwned)
+        {
+            return refused("CantBuildHereTXT");
+        }
+        writeHeaderOnce();
+        link.owner = player(playerIndex).color;
+        player(playerIndex).numberOfLinks++;
+        specialBuildUsed = true;
+        LogFilesManager.writeMoveAddBaronsToken(x, y, direction, this);
+        return legal();
     }
 
     public void finishBuildTrack(int playerIndex)
@@ -334,27 +500,104 @@ public class GameState
 
     public void moveGoodes_selectGoodToMove(int x, int y, int goodIndex)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        currentPath = new PathForMoveGoods(aimanager.connectionsGraph.vertexAt(board.getHex(x, y)), goodIndex);
     }
 
+    // follows the link that leaves the path's last vertex by that edge; none: nothing changes
     public void moveGoodes_addDirectionToCurrentPath(int direction)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        Vertex last = currentPath.vertexes[currentPath.vertexes.Count - 1];
+        Link link = last == null ? null : last.linkAtDirection(direction);
+        if (link != null)
+        {
+            currentPath.links.Add(link);
+            currentPath.vertexes.Add(link.otherEnd(last));
+            currentPath.directions.Add(direction);
+        }
     }
 
     public ErrorBuildTrack moveGoods(int playerIndex, PathForMoveGoods path)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        ErrorBuildTrack error = refusedOutside(GamePhase.MoveGoods, playerIndex);
+        if (error != null || hasMoved)
+        {
+            return error ?? refused("WrongPathTXT");
+        }
+        Vertex start = path.vertexes[0];
+        if (start == null || path.goodInd < 0 || path.goodInd >= start.hex.goods.Count || path.links.Count == 0
+            || path.links.Count > player(playerIndex).locomotiveLevel || path.vertexes.Distinct().Count() != path.vertexes.Count)
+        {
+            return refused("WrongPathTXT");
+        }
+        BoardFieldHex.CityColor good = start.hex.goods[path.goodInd];
+        if (path.vertexes[path.vertexes.Count - 1].hex.cityColor != good
+            || path.vertexes.Skip(1).Take(path.vertexes.Count - 2).Any(vertex => vertex.hex.cityColor == good))
+        {
+            return refused("WrongPathTXT");
+        }
+        writeHeaderOnce();
+        start.hex.goods.RemoveAt(path.goodInd);
+        foreach (Link link in path.links.Where(link => link.owner != PlayerInfo.PlayerColor.unOwned))
+        {
+            int owner = System.Array.FindIndex(playersOrderInfo, p => p.color == link.owner);
+            PlayerAndErnedPoints earned = pendingPoints.Find(points => points.playerNumber == owner);
+            if (earned == null)
+            {
+                pendingPoints.Add(new PlayerAndErnedPoints(owner, 1));
+            }
+            else
+            {
+                earned.ernedPoints++;
+            }
+        }
+        hasMoved = true;
+        LogFilesManager.writeMoveMoveGoodsToLogFile(InfoMove.MooveType.MooveGoods, start.hex.indX, start.hex.indY, this, path.directions, path.goodInd);
+        if (player(playerIndex).isHuman)
+        {
+            LogFilesManager.writeMoveGoodsToLogFile(path, this);
+        }
+        else
+        {
+            LogFilesManager.writeMoveGoodsToLogFileAI(path, this);
+        }
+        return legal();
     }
 
+    // settles one pending entry: its points go to victory points or to the income level
     public ErrorBuildTrack upgradeIncomeLevelOrVP(PlayerAndErnedPoints points, bool increaseVP)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        PlayerAndErnedPoints pending = pendingPoints.Find(entry => entry.playerNumber == points.playerNumber && entry.ernedPoints == points.ernedPoints);
+        if (gamePhase != GamePhase.MoveGoods || pending == null)
+        {
+            return refused("NoPointsTXT");
+        }
+        writeHeaderOnce();
+        pendingPoints.Remove(pending);
+        if (increaseVP)
+        {
+            player(points.playerNumber).victoryPoint += points.ernedPoints;
+        }
+        else
+        {
+            player(points.playerNumber).incomeLevel += points.ernedPoints;
+        }
+        LogFilesManager.writeMoveVPOrIncome(points.playerNumber, points.ernedPoints, increaseVP, this);
+        return legal();
     }
 
+    // instead of a move
     public ErrorBuildTrack upgradeLocomotiveLevel(int playerIndex)
     {
-        throw new System.NotImplementedException("Game rules: track, links, city growth, urbanization, barons token, moving goods");
+        ErrorBuildTrack error = refusedOutside(GamePhase.MoveGoods, playerIndex);
+        if (error != null || hasMoved || player(playerIndex).locomotiveLevel >= 6)
+        {
+            return error ?? refused("LocomotiveMaxTXT");
+        }
+        writeHeaderOnce();
+        player(playerIndex).locomotiveLevel++;
+        hasMoved = true;
+        LogFilesManager.writeMoveUpgradeLocoToLogFile(this);
+        return legal();
     }
 
     public void finishMoveSupplies(int playerIndex)
