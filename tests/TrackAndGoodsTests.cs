@@ -4,7 +4,7 @@ using Xunit;
 
 public class TrackAndGoodsTests : GameTest
 {
-    private static readonly RailTail straight = new RailsDictionary().railTiles[0];
+    private static RailTail straight { get { return GameStateSingleton.getInstance().railsDictionary.railTiles[0]; } }
 
     // a base game of three at its build phase, each player holding his card's power
     private static GameState buildPhase(params GameState.ActionKeyType[] cards)
