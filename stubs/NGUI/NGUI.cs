@@ -81,8 +81,12 @@ public class UIDragDropItem : MonoBehaviour
 /// <summary>Moves a value from `from` to `to` over `duration` seconds of frames, then stops.</summary>
 public abstract class UITweener : MonoBehaviour
 {
+    public enum Style { Once, PingPong }
+
     public float duration = 1f;
+    public Style style;
     private float factor;
+    private float direction = 1f;
 
     protected static T begin<T>(GameObject go, float duration) where T : UITweener
     {
@@ -99,6 +103,7 @@ public abstract class UITweener : MonoBehaviour
     public void ResetToBeginning()
     {
         factor = 0;
+        direction = 1f;
         sample(0);
     }
 
@@ -109,9 +114,10 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        factor = Math.Min(1f, factor + Time.deltaTime / Math.Max(duration, 0.0001f));
+        factor = Math.Clamp(factor + direction * Time.deltaTime / Math.Max(duration, 0.0001f), 0f, 1f);
         sample(factor);
-        if (factor >= 1f) enabled = false;
+        if (style == Style.PingPong && (factor >= 1f || factor <= 0f)) direction = -direction;
+        else if (factor >= 1f) enabled = false;
     }
 }
 

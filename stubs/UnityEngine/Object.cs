@@ -122,6 +122,12 @@ namespace UnityEngine
             return transform.allGameObjects().Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
         }
 
+        /// <summary>The first component whose type has that name.</summary>
+        public Component GetComponent(string type)
+        {
+            return components.FirstOrDefault(c => c.GetType().Name == type);
+        }
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
