@@ -17,7 +17,7 @@ public static class Program
         Application.persistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
         Directory.CreateDirectory(Application.persistentDataPath);
         if (screen == "Game") Scenes.Game(); else Scenes.PlayerStaging();
-        Host.RunFor(0.5f);
+        run(new[] { "wait", "0.5" });
         Console.WriteLine(screen + " is loaded. Commands: click, call, wait, show, touch, release, mouse, prefs.");
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -58,7 +58,11 @@ public static class Program
                 Host.Frame(frame);
                 break;
             case "wait":
-                Host.RunFor(number(words[1]), frame);
+                for (float t = 0; t < number(words[1]) - 0.0001f; t += frame)
+                {
+                    Host.Frame(frame);
+                    System.Threading.Thread.Sleep((int)(frame * 1000));
+                }
                 break;
             case "show":
                 show(find(words[1]));

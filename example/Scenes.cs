@@ -70,6 +70,7 @@ public static class Scenes
         SaveGam save = get<SaveGam>("BackgroundImg");
         add("BackgroundImg", typeof(DownloadMap), typeof(AudioSource), typeof(PlayBtnAudio));
         save.audioSource = get<AudioSource>("BackgroundImg");
+        save.audioSource.clip = Resources.Load("Sound/popups") as AudioClip;
         save.logsCanvas = add("LogsCanvas");
         save.logsErrorCanvas = add("LogsErrorCanvas");
         save.selectMapCanvas = add("SelectMapCanvas");

@@ -9,6 +9,7 @@ public class GamePlay : MonoBehaviour {
 
 	public void noInternetShow(){
 		logsErrorCanvas.SetActive(true);
+		TweenAlpha.Begin(logsErrorCanvas, 0.3f, 1f);
 	}
 
 	public void hideLogs(){

@@ -29,6 +29,7 @@ public class SaveGam : MonoBehaviour {
 
 	public void noInternetShow(){
 		logsErrorCanvas.SetActive(true);
+		TweenAlpha.Begin(logsErrorCanvas, 0.3f, 1f);
 	}
 
 	public void hideLogs(){
