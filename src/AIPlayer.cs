@@ -53,13 +53,6 @@ public class AIPlayer
         }
     }
 
-    // the edge meets a city or town, or the open end of this player's track
-    private bool joins(BoardFieldHex hex, int edge, PlayerInfo.PlayerColor owner)
-    {
-        BoardFieldHex next = gameState.board.neighbour(hex, edge);
-        return next != null && (next.isCityOrTown() || next.partAtEdge((edge + 3) % 6, owner) != -1);
-    }
-
     // the cheapest legal tracks next to cities and its open ends, those that join two ends first;
     // without a loan unless the piece joins two ends
     public void playBuild()
@@ -74,7 +67,7 @@ public class AIPlayer
                         from rotation in Enumerable.Range(0, 6)
                         from top in new[] { true, false }
                         let edges = rail.parts[rail.parts.Length == 2 && !top ? 1 : 0].Select(e => (e + rotation) % 6).ToArray()
-                        let joined = edges.Count(e => joins(hex, e, owner))
+                        let joined = edges.Count(e => gameState.joinsAt(hex, e, owner))
                         where joined == 2 || (joined == 1 && current().moneyCount >= (hex.isHill ? 4 : 2))
                         orderby joined descending, hex.isHill
                         select new { hex, rail, rotation, top };

@@ -323,10 +323,10 @@ public class GameState
     }
 
     // the edge meets a city or town, or the open end of this player's track
-    private bool joinsAt(BoardFieldHex hex, int edge, PlayerInfo.PlayerColor owner)
+    public bool joinsAt(BoardFieldHex hex, int edge, PlayerInfo.PlayerColor owner)
     {
         BoardFieldHex next = board.neighbour(hex, edge);
-        return next.isCityOrTown() || next.partAtEdge((edge + 3) % 6, owner) != -1;
+        return next != null && (next.isCityOrTown() || next.partAtEdge((edge + 3) % 6, owner) != -1);
     }
 
     // follows the track from a part out by an edge; the city or town where it ends, else null
