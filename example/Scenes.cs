@@ -119,17 +119,16 @@ public static class Scenes
         add("OptionsPanel/CurrentPlayerTime/Slider", typeof(UISlider));
         add("OptionsPanel", typeof(OptionMenu));
 
-        get<ExitMenu>("ExitMenuBtn").exitMenu = add("ExitMenu", typeof(UIPanel));
+        get<ExitMenu>("ExitMenuBtn").exitMenu = add("ExitMenu", typeof(UIWidget));
         add("ExitMenu").transform.localPosition = new Vector3(0, 200, 0);
-        get<UIPanel>("ExitMenu").alpha = 0;
+        get<UIWidget>("ExitMenu").alpha = 0;
         add("TopCanvas").transform.localPosition = new Vector3(0, 600, 0);
 
         PopUpWindow popUp = prefab("ListPrefab/PopUp Window", new[] { "Title:UILabel", "Message:UILabel" }, typeof(UIPanel), typeof(PopUpWindow)).GetComponent<PopUpWindow>();
         serialized(popUp, "titleLabel", popUp.transform.Find("Title").GetComponent<UILabel>());
         serialized(popUp, "messageLabel", popUp.transform.Find("Message").GetComponent<UILabel>());
 
-        ResizeBtns resize = get<ResizeBtns>("ExitMenu/Buttons");
-        add("ExitMenu/Buttons", typeof(UIWidget));
+        ResizeBtns resize = get<ResizeBtns>("ExitMenu");
         resize.b1 = get<UILabel>("ExitMenu/Buttons/YesLabel");
         resize.b2 = get<UILabel>("ExitMenu/Buttons/NoLabel");
         resize.b1.width = 180;

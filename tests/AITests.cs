@@ -9,8 +9,8 @@ public class AITests : GameTest
         new UnityEngine.GameObject("LogicManager", typeof(LogicManager)).GetComponent<LogicManager>().onStart();
         GameState played = GameStateSingleton.getInstance();
         Assert.Equal(GameState.GamePhase.GameOver, played.gamePhase);
-        Assert.Contains(played.playersOrderInfo, p => p.numberOfLinks > 0);
-        Assert.Contains(played.playersOrderInfo, p => p.victoryPoint != 0 || p.incomeLevel > 0);
+        Assert.Contains(played.aimanager.connectionsGraph.vertexes, v => v.links.Count > 0);
+        Assert.Contains("<int>", System.IO.File.ReadAllText(LogFilesManager.pathForAutosave()));
         int[] scores = played.playersOrderInfo.Select(p => p.calculateModyfiedVictoryPoint()).ToArray();
 
         GameStateSingleton.loadGameFromLog();

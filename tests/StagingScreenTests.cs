@@ -163,6 +163,9 @@ public class StagingScreenTests : GameTest
     [Fact]
     public void ButtonsTakeTheLargerWidthOnceVisible()
     {
+        Assert.Equal(180, get<UILabel>("ExitMenu/Buttons/YesLabel").width);
+        get<ExitMenu>("ExitMenuBtn").toggleOptionMenu();
+        Host.RunFor(0.1f);
         Assert.Equal(300, get<UILabel>("ExitMenu/Buttons/YesLabel").width);
         Assert.Equal(300, get<UILabel>("ExitMenu/Buttons/NoLabel").width);
         Assert.Equal(UILabel.Overflow.ClampContent, get<UILabel>("ExitMenu/Buttons/NoLabel").overflowMethod);
