@@ -88,9 +88,8 @@ public abstract class UITweener : MonoBehaviour
     private float factor;
     private float direction = 1f;
 
-    protected static T begin<T>(GameObject go, float duration) where T : UITweener
+    protected static T begin<T>(T tween, float duration) where T : UITweener
     {
-        T tween = go.GetComponent<T>() ?? go.AddComponent<T>();
         tween.duration = duration;
         tween.ResetToBeginning();
         tween.enabled = true;
@@ -131,7 +130,7 @@ public class TweenAlpha : UITweener
         TweenAlpha tween = go.GetComponent<TweenAlpha>() ?? go.AddComponent<TweenAlpha>();
         tween.from = rect == null ? 1f : rect.alpha;
         tween.to = alpha;
-        return begin<TweenAlpha>(go, duration);
+        return begin(tween, duration);
     }
 
     protected override void sample(float f)
@@ -150,7 +149,7 @@ public class TweenScale : UITweener
         TweenScale tween = go.GetComponent<TweenScale>() ?? go.AddComponent<TweenScale>();
         tween.from = go.transform.localScale;
         tween.to = scale;
-        return begin<TweenScale>(go, duration);
+        return begin(tween, duration);
     }
 
     protected override void sample(float f)
@@ -168,7 +167,7 @@ public class TweenPosition : UITweener
         TweenPosition tween = go.GetComponent<TweenPosition>() ?? go.AddComponent<TweenPosition>();
         tween.from = go.transform.localPosition;
         tween.to = pos;
-        return begin<TweenPosition>(go, duration);
+        return begin(tween, duration);
     }
 
     protected override void sample(float f)
