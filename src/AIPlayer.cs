@@ -66,7 +66,7 @@ public class AIPlayer
                         from rail in gameState.railsDictionary.railTiles
                         from rotation in Enumerable.Range(0, 6)
                         from top in new[] { true, false }
-                        let edges = rail.parts[rail.parts.Length == 2 && !top ? 1 : 0].Select(e => (e + rotation) % 6).ToArray()
+                        let edges = rail.edges(rail.part(top), rotation)
                         let joined = edges.Count(e => gameState.joinsAt(hex, e, owner))
                         where joined == 2 || (joined == 1 && current().moneyCount >= (hex.isHill ? 4 : 2))
                         orderby joined descending, hex.isHill

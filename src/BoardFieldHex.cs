@@ -40,8 +40,7 @@ public class BoardFieldHex
     // the two edges of a part of the track on this hex
     public int[] partEdges(int part)
     {
-        int[] edges = rail.parts[part];
-        return new int[] { (edges[0] + rotation) % 6, (edges[1] + rotation) % 6 };
+        return rail.edges(part, rotation);
     }
 
     // the part of this owner that has an edge at this side, -1 if none

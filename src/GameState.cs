@@ -296,12 +296,12 @@ public class GameState
             return refused("NoMoreBuildsTXT");
         }
         BoardFieldHex hex = board.getHex(x, y);
-        int part = rail.parts.Length == 2 && !topPart ? 1 : 0;
+        int part = rail.part(topPart);
         if (hex == null || hex.isCityOrTown() || (hex.rail != null && (hex.rail != rail || hex.rotation != rotation || hex.partOwner[part] != PlayerInfo.PlayerColor.None)))
         {
             return refused("CantBuildHereTXT");
         }
-        int[] edges = new int[] { (rail.parts[part][0] + rotation) % 6, (rail.parts[part][1] + rotation) % 6 };
+        int[] edges = rail.edges(part, rotation);
         if (System.Array.Exists(edges, edge => board.neighbour(hex, edge) == null) || !System.Array.Exists(edges, edge => joinsAt(hex, edge, p.color)))
         {
             return refused("CantBuildHereTXT");
