@@ -1,6 +1,7 @@
 // The host's part: loads a screen (PlayerStaging or Game), runs its frames and reads typed
 // commands, one a line, as a player's clicks and touches would reach the scripts.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -10,15 +11,22 @@ using UnityEngine;
 public static class Program
 {
     private const float frame = 1f / 30f;
+    private static List<GameObject> pressed = new List<GameObject>();
 
     public static void Main(string[] args)
     {
         string screen = args.Length > 0 ? args[0] : "PlayerStaging";
         Application.persistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
         Directory.CreateDirectory(Application.persistentDataPath);
-        if (screen == "Game") Scenes.Game(); else Scenes.PlayerStaging();
+        Application.loader = level =>
+        {
+            if (level == "Game") Scenes.Game(); else Scenes.PlayerStaging();
+            pressed.Clear();
+            Input.touches.Clear();
+        };
+        Application.loader(screen);
         run(new[] { "wait", "0.5" });
-        Console.WriteLine(screen + " is loaded. Commands: click, call, wait, show, touch, release, mouse, prefs.");
+        Console.WriteLine(screen + " is loaded. Commands: click, call, wait, show, touch, press, release, scroll, mouse, prefs.");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -78,8 +86,19 @@ public static class Program
                 }
                 Host.Frame(frame);
                 break;
+            case "press":
+                pressed.Add(find(words[1]));
+                pressed.Last().SendMessage("OnPress", true);
+                run(words.Length > 3 ? new[] { "touch", words[2], words[3] } : new[] { "touch", (Screen.width / 2).ToString(), (Screen.height / 2).ToString() });
+                break;
             case "release":
                 Input.touches.Clear();
+                foreach (GameObject go in pressed) go.SendMessage("OnPress", false);
+                pressed.Clear();
+                Host.Frame(frame);
+                break;
+            case "scroll":
+                find(words[1]).GetComponent<UIPanel>().clipOffset.y = number(words[2]);
                 Host.Frame(frame);
                 break;
             case "mouse":

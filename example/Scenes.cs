@@ -49,9 +49,9 @@ public static class Scenes
 
     private static void common(string level)
     {
-        Host.Clear();
         Application.levels = levels.ToList();
         Application.LoadLevel(level);
+        Host.Clear();
         add("Main Camera", typeof(Camera), typeof(AudioSource), typeof(AudioPlaySource)).tag = "MainCamera";
         add("UI Root", typeof(AudioSource));
         add("UI Root/Canvas");
@@ -153,6 +153,7 @@ public static class Scenes
             add("ActionCardCanvas/ActionCard" + i + "/CardCost/Cost", typeof(UILabel));
             add("ActionCardCanvas/ActionCardDragImg" + i, typeof(UISprite));
         }
+        add("ActionCardCanvas", typeof(DisablePanelRoll));
         add("ActionCardCanvas/TakeBtn", typeof(UIButton));
         add("ActionCardCanvas/TakePassBtn", typeof(UIButton));
         add("FinishTurn", typeof(UIButton)).GetComponent<UIButton>().isEnabled = false;

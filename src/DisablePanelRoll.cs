@@ -11,4 +11,10 @@ public class DisablePanelRoll : MonoBehaviour {
 	public static void toggleFlag(bool value){
 		flag = value;
 	}
+
+	// a finger that begins on the panel does not pan the map
+	void OnPress(bool isPressed){
+		if (isPressed)
+			toggleFlag(true);
+	}
 }

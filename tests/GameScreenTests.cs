@@ -51,10 +51,9 @@ public class GameScreenTests : GameTest
     [Fact]
     public void TrackPieceIsRemoved()
     {
-        GameObject.Find("Track").GetComponent<RotateRails>().handled = false;
         get<RemoveTrack>("RemoveTrackBtn").removeTrackInHand();
         Assert.NotNull(GameObject.Find("Track"));
-        GameObject.Find("Track").GetComponent<RotateRails>().handled = true;
+        GameObject.Find("Track").SendMessage("OnPress", true);
         get<RemoveTrack>("RemoveTrackBtn").removeTrackInHand();
         Assert.Null(GameObject.Find("Track"));
         Assert.False(CamerRoll.active);
@@ -98,7 +97,7 @@ public class GameScreenTests : GameTest
         Assert.Equal(5f, Camera.main.orthographicSize, 2);
 
         Input.touches.Clear();
-        DisablePanelRoll.toggleFlag(true);
+        GameObject.Find("ActionCardCanvas").SendMessage("OnPress", true);
         touch(960, 540);
         touch(0, 540);
         Assert.True(DisablePanelRoll.checkFlag());

@@ -32,6 +32,10 @@ namespace UnityEngine
                 if (!c.resume()) coroutines.Remove(c);
             foreach (MonoBehaviour b in scripts.Where(b => b.isActiveAndEnabled && !b.destroyed))
                 invoke(b, "LateUpdate");
+            string level = Application.levelToLoad;
+            Application.levelToLoad = null;
+            if (level != null && Application.loader != null)
+                Application.loader(level);
         }
 
         public static void RunFor(float seconds, float dt = 1f / 30f)
@@ -40,22 +44,23 @@ namespace UnityEngine
                 Frame(dt);
         }
 
-        /// <summary>Empties the scene.</summary>
+        /// <summary>Empties the scene; a level asked for is no longer waiting.</summary>
         public static void Clear()
         {
             scene.Clear();
             coroutines.Clear();
+            Application.levelToLoad = null;
         }
 
-        internal static object invoke(object target, string methodName)
+        internal static object invoke(object target, string methodName, params object[] args)
         {
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
-                MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Select(a => a.GetType()).ToArray(), null);
                 if (m == null) continue;
                 try
                 {
-                    return m.Invoke(target, null);
+                    return m.Invoke(target, args);
                 }
                 catch (TargetInvocationException e)
                 {

@@ -141,11 +141,11 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Calls the method of that name on every script of the object.</summary>
-        public void SendMessage(string methodName)
+        /// <summary>Calls the method of that name, taking the value if one is given, on every script of the object.</summary>
+        public void SendMessage(string methodName, params object[] value)
         {
             foreach (Component c in components.ToList())
-                Host.invoke(c, methodName);
+                Host.invoke(c, methodName, value);
         }
 
         /// <summary>An active object whose hierarchy path ends with the path.</summary>

@@ -89,11 +89,15 @@ namespace UnityEngine
         public static List<string> levels = new List<string>();
         public static string loadedLevelName;
         public static int loadedLevel;
+        /// <summary>The host's builder of a level, called after the frame in which a script asked for it.</summary>
+        public static Action<string> loader;
+        internal static string levelToLoad;
 
         public static void LoadLevel(string name)
         {
             loadedLevelName = name;
             loadedLevel = levels.IndexOf(name);
+            levelToLoad = name;
         }
     }
 
