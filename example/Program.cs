@@ -76,20 +76,12 @@ public static class Program
                 show(find(words[1]));
                 break;
             case "touch":
-                for (int i = 0; i + 2 < words.Length; i += 2)
-                {
-                    Vector2 at = new Vector2(number(words[i + 1]), number(words[i + 2]));
-                    int finger = i / 2;
-                    bool held = Input.touches.Count > finger;
-                    Touch touch = new Touch { position = at, deltaPosition = held ? at - Input.touches[finger].position : new Vector2(0, 0), phase = held ? TouchPhase.Moved : TouchPhase.Began };
-                    if (held) Input.touches[finger] = touch; else Input.touches.Add(touch);
-                }
-                Host.Frame(frame);
+                touch(words.Skip(1).Select(number).ToArray());
                 break;
             case "press":
                 pressed.Add(find(words[1]));
                 pressed.Last().SendMessage("OnPress", true);
-                run(words.Length > 3 ? new[] { "touch", words[2], words[3] } : new[] { "touch", (Screen.width / 2).ToString(), (Screen.height / 2).ToString() });
+                touch(words.Length > 3 ? number(words[2]) : Screen.width / 2, words.Length > 3 ? number(words[3]) : Screen.height / 2);
                 break;
             case "release":
                 Input.touches.Clear();
@@ -119,6 +111,19 @@ public static class Program
                 Console.WriteLine("unknown command " + words[0]);
                 break;
         }
+    }
+
+    /// <summary>Holds fingers at these screen points (x, y pairs) for a frame: a new finger begins, a held one moves.</summary>
+    public static void touch(params float[] xy)
+    {
+        for (int finger = 0; finger < xy.Length / 2; finger++)
+        {
+            Vector2 at = new Vector2(xy[2 * finger], xy[2 * finger + 1]);
+            bool held = Input.touches.Count > finger;
+            Touch touch = new Touch { position = at, deltaPosition = held ? at - Input.touches[finger].position : new Vector2(0, 0), phase = held ? TouchPhase.Moved : TouchPhase.Began };
+            if (held) Input.touches[finger] = touch; else Input.touches.Add(touch);
+        }
+        Host.Frame(frame);
     }
 
     /// <summary>Calls a public method as a button's wired handler would (a static one without a target); a coroutine is started.</summary>

@@ -67,18 +67,6 @@ public class GameScreenTests : GameTest
         Assert.True(get<UIButton>("FinishTurn").isEnabled);
     }
 
-    private static void touch(params float[] xy)
-    {
-        for (int i = 0; i < xy.Length / 2; i++)
-        {
-            Vector2 at = new Vector2(xy[2 * i], xy[2 * i + 1]);
-            Touch t = new Touch { position = at, phase = Input.touches.Count > i ? TouchPhase.Moved : TouchPhase.Began };
-            t.deltaPosition = Input.touches.Count > i ? at - Input.touches[i].position : new Vector2(0, 0);
-            if (Input.touches.Count > i) Input.touches[i] = t; else Input.touches.Add(t);
-        }
-        Host.Frame(0.03f);
-    }
-
     [Fact]
     public void CameraPansAndZoomsWithinItsLimits()
     {
@@ -86,20 +74,20 @@ public class GameScreenTests : GameTest
         Assert.Equal(-12.22f, roll.minX, 2);
         Assert.Equal(-16f, roll.minY, 2);
         Assert.Equal(10f, roll.maxY, 2);
-        touch(960, 540);
-        touch(860, 540);
+        Program.touch(960, 540);
+        Program.touch(860, 540);
         Assert.Equal(1.85f, Camera.main.transform.position.x, 2);
         Input.touches.Clear();
-        touch(900, 540, 1000, 540);
-        touch(880, 540, 1020, 540);
+        Program.touch(900, 540, 1000, 540);
+        Program.touch(880, 540, 1020, 540);
         Assert.Equal(8f, Camera.main.orthographicSize, 2);
-        touch(0, 540, 1900, 540);
+        Program.touch(0, 540, 1900, 540);
         Assert.Equal(5f, Camera.main.orthographicSize, 2);
 
         Input.touches.Clear();
         GameObject.Find("ActionCardCanvas").SendMessage("OnPress", true);
-        touch(960, 540);
-        touch(0, 540);
+        Program.touch(960, 540);
+        Program.touch(0, 540);
         Assert.True(DisablePanelRoll.checkFlag());
         Input.touches.Clear();
         Host.Frame(0.03f);
@@ -114,8 +102,8 @@ public class GameScreenTests : GameTest
         Input.buttons.Clear();
         Assert.Equal(2.85f, Camera.main.transform.position.x, 2);
         GameStateSingleton.getInstance().currentPlayer = 1;
-        touch(960, 540);
-        touch(0, 540);
+        Program.touch(960, 540);
+        Program.touch(0, 540);
         Assert.Equal(2.85f, Camera.main.transform.position.x, 2);
     }
 
