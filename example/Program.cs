@@ -76,10 +76,12 @@ public static class Program
                 show(find(words[1]));
                 break;
             case "touch":
+                UICamera.hoveredObject = GameObject.Find("UI Root");
                 touch(words.Skip(1).Select(number).ToArray());
                 break;
             case "press":
                 pressed.Add(find(words[1]));
+                UICamera.hoveredObject = pressed.Last();
                 pressed.Last().SendMessage("OnPress", true);
                 touch(words.Length > 3 ? number(words[2]) : Screen.width / 2, words.Length > 3 ? number(words[3]) : Screen.height / 2);
                 break;
