@@ -17,6 +17,7 @@ public class EmailLogs : MonoBehaviour {
 		{
 			StreamReader file = new StreamReader (filePath);
 			fileDataAsString += file.ReadToEnd();
+			file.Close();
 		}
 		else
 		{
@@ -80,5 +81,6 @@ public class EmailLogs : MonoBehaviour {
 			}
 			Debug.Log("WWW Error: "+ www.error);
 		}
+		www.Dispose();
 	}
 }

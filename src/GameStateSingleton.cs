@@ -356,10 +356,10 @@ public class GameStateSingleton
     { 
 #if !UNITY_WEBPLAYER
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Open(path + fileName, FileMode.Open);
-        T obj=(T)bf.Deserialize(file);
-        file.Close();
-        return obj;
+        using (FileStream file = File.Open(path + fileName, FileMode.Open))
+        {
+            return (T)bf.Deserialize(file);
+        }
 #else
         return default(T);
 #endif

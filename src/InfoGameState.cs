@@ -19,7 +19,7 @@ public class InfoGameState
         wasOriginalOrderRandom = gs.wasOriginalOrderRandom;
         /// pierwsza grupa - parametry właściwie niezmienne przez całą grę
         mapTypeID = gs.board.mapTypeID;
-        playersOrderInfo = gs.playersOrderInfo;
+        playersOrderInfo = (PlayerInfo[])gs.playersOrderInfo.Clone();
         /// druga grupa - parametry zmieniajace sie kazdego meczu
         goodsSupplySpaces = gs.board.goodsSupplySpaces;
         goodsAtCities = new List<List<BoardFieldHex.CityColor>>();
@@ -31,6 +31,7 @@ public class InfoGameState
         {
             if (playersOrderInfo[i].name.Contains("#"))
             {
+                playersOrderInfo[i] = playersOrderInfo[i].copy();
                 playersOrderInfo[i].name= "?????";
             }
         }

@@ -298,6 +298,11 @@ public class PlayerInfo
         }
     }
 
+    public PlayerInfo copy()
+    {
+        return (PlayerInfo)MemberwiseClone();
+    }
+
     public void setGameState(GameState gs)
     {
         gameState=gs;

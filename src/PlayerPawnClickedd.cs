@@ -11,12 +11,10 @@ public class PlayerPawnClickedd : MonoBehaviour
 		void OnClick ()
 		{
 				if (transform.name.Contains ("PlayerColor")) {
-						// Recorded before the early return, so a second slot click while the
-						// picker is open still changes the target slot.
-						currentPos = pos;	
 						if (GameObject.Find ("BackgroundImg").GetComponent<SaveGam> ().choosePawn.activeInHierarchy == true) {
 								return;
 						}
+						currentPos = pos;	
 						selectedPawn = transform.Find ("BackGroundColorImg/PlayerColorImg").gameObject;
 						GameObject.Find ("BackgroundImg").GetComponent<SaveGam> ().selectPawnCanvas ();
 				} else {
@@ -29,8 +27,8 @@ public class PlayerPawnClickedd : MonoBehaviour
 						
 						indexOld = ChoosePawnColor.getSpriteIndex (selectedPawn.GetComponent<UISprite> ().spriteName);
 						// -1 means the slot's sprite is not a pawn colour yet, so there is nothing
-						// to free.
-						if (indexOld != -1) {
+						// to free; the same colour picked again stays taken.
+						if (indexOld != -1 && indexOld != index) {
 								SaveGam.colors [indexOld - 1] = 0;
 						}						
 						selectedPawn.GetComponent<UISprite> ().spriteName = gameObject.GetComponent<UISprite> ().spriteName;

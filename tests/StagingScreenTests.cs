@@ -65,6 +65,18 @@ public class StagingScreenTests : GameTest
         Assert.Equal(new[] { 0, 1, 1, 0, 1, 0 }, SaveGam.colors);
         Assert.Equal("colorP5", get<UISprite>("PlayerList/PlayerRow/PlayerColor/BackGroundColorImg/PlayerColorImg").spriteName);
         Assert.False(save.choosePawn.activeSelf);
+
+        GameObject.Find("PlayerList/PlayerRow/PlayerColor").SendMessage("OnClick");
+        GameObject.Find("ChoosePawn/colorP5").SendMessage("OnClick");
+        Assert.Equal(new[] { 0, 1, 1, 0, 1, 0 }, SaveGam.colors);
+
+        // a second slot clicked while the picker is open leaves the first one chosen
+        GameObject.Find("PlayerList/PlayerRow/PlayerColor").SendMessage("OnClick");
+        GameObject.Find("PlayerList/PlayerRow").name = "FirstRow";
+        GameObject.Find("PlayerList/PlayerRow/PlayerColor").SendMessage("OnClick");
+        GameObject.Find("ChoosePawn/colorP4").SendMessage("OnClick");
+        Assert.Equal(PlayerInfo.PlayerColor.colorP4, save.players[0].playerColor);
+        Assert.Equal(PlayerInfo.PlayerColor.colorP2, save.players[1].playerColor);
     }
 
     [Fact]
