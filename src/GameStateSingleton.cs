@@ -219,66 +219,59 @@ public class GameStateSingleton
         switch(move.mooveType)
         {
             case InfoMove.MooveType.Buy:
-                ErrorBuildTrack res11 = gameState.buyCapital(gameState.currentPlayer, move.val);
+                ErrorBuildTrack buyResult = gameState.buyCapital(gameState.currentPlayer, move.val);
                 if (gameState.unBuyCapitalPlayerLeft == 0)
                 {
                     gameState.endPhaseBuyCapital();
                 }
-                return res11.isLegal;
+                return buyResult.isLegal;
             case InfoMove.MooveType.Bid:
                 if (gameState.gamePhase == GameState.GamePhase.Bid)
                 {
-                    ErrorBuildTrack res10 = gameState.bid(gameState.currentPlayer, move.val);
+                    ErrorBuildTrack bidResult = gameState.bid(gameState.currentPlayer, move.val);
                     if (gameState.unpassedPlayerLeft == 0)
                     {
                         gameState.endPhaseBid();
                     }
-                    return res10.isLegal;
+                    return bidResult.isLegal;
                 }
                 else
                 {
                     return true;
                 }
             case InfoMove.MooveType.SelectAction:
-                int val2=move.val;
-                bool isKeyTrack=val2<7;
+                int actionKey=move.val;
+                bool isKeyTrack=actionKey<7;
                 if(!isKeyTrack)
                 {
-                    val2-=3;
+                    actionKey-=3;
                 }
-                ErrorBuildTrack res9 = gameState.selectActionKey(gameState.currentPlayer,(GameState.ActionKeyType)val2,isKeyTrack);
+                ErrorBuildTrack selectResult = gameState.selectActionKey(gameState.currentPlayer,(GameState.ActionKeyType)actionKey,isKeyTrack);
                 if (gameState.unSelectActionTypePlayerLeft == 0)
                 {
                     gameState.endPhaseSelectActionKey();
                 }
-                return res9.isLegal;
+                return selectResult.isLegal;
             case InfoMove.MooveType.Build:
                     RailTail rail=gameState.railsDictionary.railTiles[move.val];
-                    bool res8= gameState.buildTrack(gameState.currentPlayer,move.x,move.y,rail,move.specialBool,move.specialVal1).isLegal;
-
-                    return res8;
+                    return gameState.buildTrack(gameState.currentPlayer,move.x,move.y,rail,move.specialBool,move.specialVal1).isLegal;
             case InfoMove.MooveType.BuildCityGrowth:
-                bool res7 =gameState.addGoods(gameState.currentPlayer,move.x,move.y, move.val).isLegal;
-
-                return res7;
+                return gameState.addGoods(gameState.currentPlayer,move.x,move.y, move.val).isLegal;
             case InfoMove.MooveType.BuildBaronsToken:
                 {
-                    double alfa = (450 - move.val * 60);
-                    double alfaRed = alfa * System.Math.PI / 180;
-                    bool res12 = gameState.buildBaronsToken(gameState.currentPlayer, move.x, move.y, System.Math.Cos(alfaRed), System.Math.Sin(alfaRed)).isLegal;
-                    return res12;
+                    double alfa = 450 - move.val * 60;
+                    double alfaRadians = alfa * System.Math.PI / 180;
+                    return gameState.buildBaronsToken(gameState.currentPlayer, move.x, move.y, System.Math.Cos(alfaRadians), System.Math.Sin(alfaRadians)).isLegal;
                 }
             case InfoMove.MooveType.BuildUrbanization:
-                bool res6 =gameState.buildCity(gameState.currentPlayer,move.x,move.y, (BoardFieldHex.CityColor)move.specialVal1,move.val).isLegal;
-
-                return res6;
+                return gameState.buildCity(gameState.currentPlayer,move.x,move.y, (BoardFieldHex.CityColor)move.specialVal1,move.val).isLegal;
             case InfoMove.MooveType.EndPhase:
-                    bool res2=true;
+                    bool phaseEnded=true;
                     if (gameState.gamePhase == GameState.GamePhase.BuildTrack)
                     {
-                        res2 = gameState.endPhaseBuild();
+                        phaseEnded = gameState.endPhaseBuild();
                     }
-                    return res2;
+                    return phaseEnded;
             case InfoMove.MooveType.EndTurnBuild:
 
                 gameState.finishBuildTrack(gameState.currentPlayer);
@@ -296,15 +289,12 @@ public class GameStateSingleton
                     {
                         gameState.moveGoodes_addDirectionToCurrentPath(move.directions[i]);
                     }
-                    PathForMoveGoods path = gameState.currentPath;
-                    ErrorBuildTrack res3 = gameState.moveGoods(gameState.currentPlayer, path);
-                    return res3.isLegal;
+                    return gameState.moveGoods(gameState.currentPlayer, gameState.currentPath).isLegal;
                 }
                 return true;
             case InfoMove.MooveType.VPOrIncome:
-                    PlayerAndErnedPoints pl = new PlayerAndErnedPoints(move.specialVal1, move.val);
-                    ErrorBuildTrack res4 = gameState.upgradeIncomeLevelOrVP(pl, move.specialBool);
-                    return res4.isLegal;
+                    PlayerAndErnedPoints points = new PlayerAndErnedPoints(move.specialVal1, move.val);
+                    return gameState.upgradeIncomeLevelOrVP(points, move.specialBool).isLegal;
             case InfoMove.MooveType.EndTurnMove:
 
                 gameState.finishMoveSupplies(gameState.currentPlayer);

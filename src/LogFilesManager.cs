@@ -7,18 +7,18 @@ using System;
 [System.Serializable]
 public class LogFilesManager
 {
-    static private string logFileName2 ;
+    static private string bisLogFileName ;
     static public string pathForAutosave()
     {
         return GameStateSingleton.getPath() + "/" + "AUTOSAVE_TEST.txt";
     }
     static public string pathForLogBis()
     {
-        return GameStateSingleton.getPath() + "/" + logFileName2;
+        return GameStateSingleton.getPath() + "/" + bisLogFileName;
     }
     static public void setLogFile(string logFile)
     {
-        logFileName2 = logFile + "BIS";
+        bisLogFileName = logFile + "BIS";
     }
 
     static public string generateNewFileName()
@@ -28,7 +28,7 @@ public class LogFilesManager
         filePath = dateTime.ToShortDateString().Replace("/", "_").Replace(" ", "_").Replace(".", "_").Replace(",", "_").Replace(":", "_");
         string time = dateTime.ToLongTimeString().Replace("/", "_").Replace(" ", "_").Replace(".", "_").Replace(",", "_").Replace(":", "_");
         filePath = "steamlogfile" + filePath + "__" + time;
-         logFileName2= filePath + "BIS";
+         bisLogFileName= filePath + "BIS";
         return filePath;
     }
 

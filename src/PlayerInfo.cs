@@ -157,7 +157,7 @@ public class PlayerInfo
         incomeLevel -= howMuchLowerIncomeLevel;
         moneyCount += 5 * howMuchLowerIncomeLevel;
         infoAnimation.endIncome = incomeLevel;
-        infoAnimation.endMoney = moneyCount; ;
+        infoAnimation.endMoney = moneyCount;
         infoAnimation.middleMoney = moneyCount;
         return new ErrorBuildTrack(true, ErrorBuildTrack.ErrorBuildTrackType.Else, string.Empty);
     }
@@ -223,16 +223,16 @@ public class PlayerInfo
     }
     public int calculateModyfiedVictoryPoint()
     {
-        int temp= victoryPoint + numberOfLinks;
+        int points= victoryPoint + numberOfLinks;
         if (incomeLevel < 0)
         {
-            temp += 2 * incomeLevel;
+            points += 2 * incomeLevel;
         }
         else
         {
-            temp += incomeLevel / 2;
+            points += incomeLevel / 2;
         }
-        return temp;
+        return points;
     }
     public int calculateModyfiedVictoryPointExtra()
     {
@@ -245,8 +245,7 @@ public class PlayerInfo
     {
         if (isBaseMode)
         {
-            int temp = moneyCount + 5 * (incomeLevel + 10) + (victoryPoint / 2) * 5;
-            return temp;
+            return moneyCount + 5 * (incomeLevel + 10) + (victoryPoint / 2) * 5;
         }
         else
         {
