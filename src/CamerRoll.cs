@@ -50,10 +50,10 @@ public class CamerRoll : MonoBehaviour {
 	void onCameraLimits(){
 		GameState gameState = GameStateSingleton.getInstance();
 
-		vertExtent = ((Camera.main.GetComponent<Camera>().orthographicSize));
+		vertExtent = Camera.main.GetComponent<Camera>().orthographicSize;
 		// Half of the visible width in world units, from the half height and the screen aspect
 		// ratio.
-		horzExtent = ((vertExtent) * Screen.width / Screen.height);
+		horzExtent = vertExtent * Screen.width / Screen.height;
 
 		RecalculateMapBorders ();
 	}
@@ -203,12 +203,12 @@ public class CamerRoll : MonoBehaviour {
 	void LateUpdate() {
 
 		//Dostosowanie zakresu mapy do rozdzielczosci i zoomu kamery.
-		if (previousVertExtent != ((Camera.main.GetComponent<Camera>().orthographicSize))) {
+		if (previousVertExtent != Camera.main.GetComponent<Camera>().orthographicSize) {
 			
-			vertExtent = ((Camera.main.GetComponent<Camera>().orthographicSize));		
+			vertExtent = Camera.main.GetComponent<Camera>().orthographicSize;		
 			previousVertExtent = vertExtent;
 			
-			horzExtent = (vertExtent * Screen.width / Screen.height);
+			horzExtent = vertExtent * Screen.width / Screen.height;
 			
 			calculateScrollBorders ();
 		}
@@ -239,10 +239,10 @@ public class CamerRoll : MonoBehaviour {
 		bool camMove = true;
 
 		//sprawdzenie czy kamera nie jest za daleko
-		Vector3 tempVec = GetComponent<Camera>().WorldToViewportPoint(newPosition);
+		Vector3 viewportPosition = GetComponent<Camera>().WorldToViewportPoint(newPosition);
 
 		// No move when the target already sits inside the central part of the viewport.
-		if(tempVec.x > 0.15f && tempVec.y > 0.34f && tempVec.y < 0.75f && tempVec.x < 0.78f)
+		if(viewportPosition.x > 0.15f && viewportPosition.y > 0.34f && viewportPosition.y < 0.75f && viewportPosition.x < 0.78f)
 			camMove = false;
 
 
@@ -272,9 +272,9 @@ public class CamerRoll : MonoBehaviour {
 		mapX = GameObject.Find("Map").GetComponent<RectTransform>().rect.width;
 		mapY = GameObject.Find("Map").GetComponent<RectTransform>().rect.height;
 
-		RectTransform tempTransform = GameObject.Find ("BottomMapClouds").GetComponent<RectTransform> ();
+		RectTransform cloudsTransform = GameObject.Find ("BottomMapClouds").GetComponent<RectTransform> ();
 		// Only the part of the clouds below the map counts, and it is never negative.
-		bottomMapCloudsSpace = Mathf.Max(0, tempTransform.rect.height - tempTransform.anchoredPosition.y);
+		bottomMapCloudsSpace = Mathf.Max(0, cloudsTransform.rect.height - cloudsTransform.anchoredPosition.y);
 
 		calculateScrollBorders ();
 	}

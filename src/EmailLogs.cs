@@ -29,7 +29,7 @@ public class EmailLogs : MonoBehaviour {
 		form.AddField("desc", description);
 		form.AddField("log", fileDataAsString);
 
-		WWW www1 = new WWW(URL, form);
+		WWW request = new WWW(URL, form);
 
 		if(Application.internetReachability == NetworkReachability.NotReachable)
 		{
@@ -42,11 +42,11 @@ public class EmailLogs : MonoBehaviour {
 			{
 				Camera.main.GetComponent<GamePlay>().noInternetShow();
 			}
-			www1.Dispose();
+			request.Dispose();
 			return;
 		}
 
-		StartCoroutine(WaitForRequest(www1));
+		StartCoroutine(WaitForRequest(request));
 	}
 	private IEnumerator WaitForRequest(WWW www)
 	{

@@ -8,14 +8,14 @@ public class PawnsState {
 	int rotation;
 	GameObject prefab;
 	int posX, posY;
-	public PawnsState(int rot, GameObject s, int x, int y){
-		this.setRotation(rot);
-		this.setSprite(s);
+	public PawnsState(int rotation, GameObject sprite, int x, int y){
+		this.setRotation(rotation);
+		this.setSprite(sprite);
 		this.setPosX( x);		
-		this.SetPosY(y);
+		this.setPosY(y);
 	}
-	public void setRotation(int pos){
-		rotation = pos;
+	public void setRotation(int newRotation){
+		rotation = newRotation;
 	}
 	public void setSprite(GameObject img){
 		prefab = img;
@@ -39,7 +39,7 @@ public class PawnsState {
 		return posY;
 	}
 
-	public void SetPosY(int y) {
+	public void setPosY(int y) {
 		this.posY = y;
 	}
 }

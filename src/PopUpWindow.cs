@@ -20,8 +20,8 @@ public class PopUpWindow : MonoBehaviour {
 	public static void ShowPopUpWindow(string titleKey, string messageKey){
 		// Creates a new window under UI Root/Canvas on every call; each one destroys itself when
 		// closed.
-		GameObject ob = NGUITools.AddChild(GameObject.Find("UI Root/Canvas"), Resources.Load("ListPrefab/PopUp Window", typeof(GameObject)) as GameObject);
-		PopUpWindow win = ob.GetComponent<PopUpWindow>();
+		GameObject windowObject = NGUITools.AddChild(GameObject.Find("UI Root/Canvas"), Resources.Load("ListPrefab/PopUp Window", typeof(GameObject)) as GameObject);
+		PopUpWindow win = windowObject.GetComponent<PopUpWindow>();
 		win.titleLabel.text = Localization.Get(titleKey);
 
 		win.messageLabel.text = Localization.Get(messageKey);

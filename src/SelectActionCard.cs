@@ -17,10 +17,10 @@ public class SelectActionCard : MonoBehaviour {
 			case "ActionCard6": newselected = 6; break;
 			case "ActionCard7": newselected = 7; break;
 		}
-		StartCoroutine (tempCO(oldselected, newselected));
+		StartCoroutine (switchSelectedCard(oldselected, newselected));
 	}
 	
-	IEnumerator tempCO(int selected, int temp) {
+	IEnumerator switchSelectedCard(int oldSelected, int newSelected) {
 		// Duration grows with the saved slider value: 0 gives 0.13 s, 1 gives 0.31 s.
 		float deltaTime = 0.13f + 0.18f*PlayerPrefs.GetFloat("SliderValue");
 		float elapsedTime = 0;		
@@ -32,43 +32,43 @@ public class SelectActionCard : MonoBehaviour {
 		if (currentAnimation)
 			yield break;
 		currentAnimation = true;
-		setDepthForCard (temp, true);
+		setDepthForCard (newSelected, true);
 		// Re-picking the same card or the first pick (0) leaves no other card to shrink.
-		if (selected != 0 && selected != temp) 
-			setDepthForCard (selected, false);
+		if (oldSelected != 0 && oldSelected != newSelected) 
+			setDepthForCard (oldSelected, false);
 		var unselectedCardScale = Vector3.one;
 		var selectedCardScale = new Vector3 (1.4f, 1.4f, 1f);
 		while (elapsedTime < deltaTime) {
-			if(selected != 0 && selected != temp)
-				scaleCard(selected, deltaTime, unselectedCardScale);
-			scaleCard(temp, deltaTime, selectedCardScale);
+			if(oldSelected != 0 && oldSelected != newSelected)
+				scaleCard(oldSelected, deltaTime, unselectedCardScale);
+			scaleCard(newSelected, deltaTime, selectedCardScale);
 			elapsedTime += Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 
 		GameState gs = GameStateSingleton.getInstance();
 		// Card numbers are 1-based and action key types 0-based, so card 3 checks key 2.
-		GameObject.Find ("ActionCardCanvas/TakeBtn").GetComponent<UIButton>().isEnabled=gs.hasCurrentPlayerMoneyForActionKey((GameState.ActionKeyType)(temp-1));
+		GameObject.Find ("ActionCardCanvas/TakeBtn").GetComponent<UIButton>().isEnabled=gs.hasCurrentPlayerMoneyForActionKey((GameState.ActionKeyType)(newSelected-1));
 		if (!ReferenceEquals(GameObject.Find ("ActionCardCanvas/TakePassBtn"),null))
-			GameObject.Find ("ActionCardCanvas/TakePassBtn").GetComponent<UIButton>().isEnabled=(temp>4);
+			GameObject.Find ("ActionCardCanvas/TakePassBtn").GetComponent<UIButton>().isEnabled=(newSelected>4);
 		currentAnimation = false;
 		// Stored last, so a tap during the animation still sees the previous card as selected.
-		Setloan.actionCardSelected = temp;
+		Setloan.actionCardSelected = newSelected;
 
 	}
 
 	private void setDepthForCard(int cardNumber, bool selected) {
 		// Picked cards use depths 25 to 28, others 23 to 26, so the picked card's parts draw above
 		// the rest.
-		int num = 23;
-		if(selected) { num = 25; }
+		int depth = 23;
+		if(selected) { depth = 25; }
 		UISprite actionCardSprite = GameObject.Find ("ActionCard" + cardNumber).GetComponent<UISprite>();
-		actionCardSprite.depth = num++;
+		actionCardSprite.depth = depth++;
 		UISprite actionCardDragSprite = GameObject.Find("ActionCardDragImg"+cardNumber).GetComponent<UISprite>();
-		actionCardDragSprite.depth = num++;
+		actionCardDragSprite.depth = depth++;
 		GameObject cardCostSprite = GameObject.Find("ActionCard" + cardNumber + "/CardCost");
-		cardCostSprite.GetComponent<UISprite>().depth = num++;
-		cardCostSprite.GetComponentInChildren<UILabel>().depth = num;
+		cardCostSprite.GetComponent<UISprite>().depth = depth++;
+		cardCostSprite.GetComponentInChildren<UILabel>().depth = depth;
 	}
 	
 	public void scaleCard(int cardNumber, float deltaTime, Vector3 targetScale) {
